@@ -1,7 +1,5 @@
 using System;
 using System.Windows;
-using WPFMediaKit.DirectShow.Interop;
-using DirectShowLib.SBE;
 using System.Drawing.Imaging;
 using System.Windows.Controls;
 using System.Drawing;
