@@ -177,6 +177,7 @@ namespace WPFMediaKit.DirectShow.Controls
                 // partly built graph is released.
                 FreeResources();
                 InvokeMediaFailed(new MediaFailedEventArgs(ex.Message, ex));
+                return;
             }
 
             InvokeMediaOpened();
